@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using Xunit;
 
 namespace ArchlineMenu
@@ -9,7 +10,8 @@ namespace ArchlineMenu
     // stay in this one class and never run at once.
     public class MenuTests
     {
-        const string Menu = "MENU\n{\n POPUP \"Tools\"\n {\n MENUITEM \"Hello\", \"#call hello\"\n }\n}\n";
+        // The menu file is in the CAD program's one-byte encoding, accents included.
+        const string Menu = "MENU\n{\n POPUP \"Proprietà\"\n {\n MENUITEM \"Hello\", \"#call hello\"\n }\n}\n";
         const string Added = " \n POPUP \"Mine\" \n { \n MENUITEM \"One\", \"#call cmd1\" \n \n MENUITEM \"Two\", \"#call cmd2\" \n} \n";
         static readonly string MenuFile = "/usr/share/Galvarix/ARCHlineXP2010/MenuEsterni.txt";
         static readonly string[] Add = { "add", "Mine", "One", "cmd1", "Two", "cmd2" };
@@ -17,7 +19,7 @@ namespace ArchlineMenu
         public MenuTests()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(MenuFile));
-            File.WriteAllText(MenuFile, Menu);
+            File.WriteAllText(MenuFile, Menu, Encoding.Latin1);
         }
 
         static string Run(params string[] args)
@@ -31,7 +33,7 @@ namespace ArchlineMenu
                 process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
             }
-            return File.ReadAllText(MenuFile);
+            return File.ReadAllText(MenuFile, Encoding.Latin1);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 
 namespace ArchlineMenu
@@ -37,7 +38,7 @@ namespace ArchlineMenu
                     menuItem += " \n MENUITEM \"" + args[i] + "\", \"#call " + args[i + 1] + "\" \n";
                 menuItem += "} \n";
 
-                using (TextReader reader = File.OpenText(menuFilePath))
+                using (TextReader reader = new StreamReader(menuFilePath, Encoding.GetEncoding("iso-8859-1"), false))
                     stream = reader.ReadToEnd();
 
                 if (args[0].Equals("remove"))
@@ -62,8 +63,7 @@ namespace ArchlineMenu
                     stream = stream.Insert(insertPos, menuItem);
                 }
                 stream = stream.Replace("\uFFFD", "à");
-                stream = stream.Replace("à", "y");
-                File.WriteAllText(menuFilePath, stream);
+                File.WriteAllText(menuFilePath, stream, Encoding.GetEncoding("iso-8859-1"));
             }
             catch (Exception e)
             {
