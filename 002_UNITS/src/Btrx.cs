@@ -44,9 +44,8 @@ namespace UNITS
                     cmd1.CommandText = "SELECT ZE.Tipologia from Vani V inner join Zone_energetiche ZE on (ZE.ID=V.ZE) where V.ID=@adjacentID";
                     cmd1.Parameters.AddWithValue("@adjacentID", reader.GetInt32(2));
                     SQLiteDataReader reader1 = cmd1.ExecuteReader();
-                    reader1.Read();
-                    int tipologiaVano = reader1.GetInt32(0);
-                    // Surfaces toward unconditioned rooms add to neither sum.
+                    int tipologiaVano = reader1.Read() ? reader1.GetInt32(0) : -1;
+                    // Surfaces toward unconditioned rooms, or rooms with no zone row, add to neither sum.
                     if (tipologiaVano == 0 || tipologiaVano == 1)
                         dividend += reader.GetFloat(0) * reader.GetFloat(1);
                     reader1.Close();
