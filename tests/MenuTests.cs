@@ -25,7 +25,7 @@ namespace ArchlineMenu
         static string Run(params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono");
-            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "../../../../001_ArchlineMenu/bin/Debug/net48/ArchlineMenu.exe"));
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "../../../../ArchlineMenu/bin/Debug/net48/ArchlineMenu.exe"));
             foreach (string arg in args)
                 start.ArgumentList.Add(arg);
             using (Process process = Process.Start(start))
