@@ -18,8 +18,8 @@ namespace UNITS
 
         public static double CalculateBTRX(SQLiteConnection conn, int roomID)
         {
-            double dividend = 0;
-            double divisor = 0;
+            double conditionedSum = 0;
+            double outwardSum = 0;
             SQLiteCommand cmd = new SQLiteCommand(conn);
             cmd.CommandText = "SELECT E.Sup_est,E.Valore_U,E.Vano_adiacente,ZE.Tipologia from Elementi E inner join Vani V on(V.ID=E.Vano) inner join Zone_energetiche ZE on (ZE.ID=V.ZE) where Vano=@roomID";
             cmd.Parameters.AddWithValue("@roomID", roomID);
@@ -36,7 +36,7 @@ namespace UNITS
                 // Adjacency codes -1 and -2 mark surfaces toward the outside or the ground.
                 if (reader.GetInt32(2) == -1 || reader.GetInt32(2) == -2)
                 {
-                    divisor += reader.GetFloat(0) * reader.GetFloat(1);
+                    outwardSum += reader.GetFloat(0) * reader.GetFloat(1);
                 }
                 else
                 {
@@ -47,7 +47,7 @@ namespace UNITS
                     int tipologiaVano = reader1.Read() ? reader1.GetInt32(0) : -1;
                     // Surfaces toward unconditioned rooms, or rooms with no zone row, add to neither sum.
                     if (tipologiaVano == 0 || tipologiaVano == 1)
-                        dividend += reader.GetFloat(0) * reader.GetFloat(1);
+                        conditionedSum += reader.GetFloat(0) * reader.GetFloat(1);
                     reader1.Close();
 
                 }
@@ -56,7 +56,7 @@ namespace UNITS
             // This is the outward share of area times U. For example, 10 outward and 30 toward
             // conditioned rooms gives 10/40 = 0.25. With no rows, both sums are zero and the
             // result is NaN.
-            return divisor/(dividend+divisor);
+            return outwardSum/(conditionedSum+outwardSum);
         }
     }
 }
