@@ -10,7 +10,7 @@ namespace ArchlineMenu
         const string MENU_FILE = "MenuEsterni.txt";
 
         /// The main program behaviour, whether be to insert or remove a menu
-        /// <param name="args">Expects "add" or "remove" in case of inserting or removing respectively. Second parameter is menu name, and the subsequent set are alternating menu item names followed by their commands
+        /// <param name="args">Expects "add" or "remove" in case of inserting or removing respectively. Second parameter is menu name, and the subsequent set are alternating menu item names followed by their commands</param>
         private static void Main(string[] args)
         {
             // With no arguments there is nothing to do, so the program exits without touching the

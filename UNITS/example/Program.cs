@@ -6,7 +6,7 @@ namespace UNITS
     class Program
     {
         /// Prints a room's temperature-reduction factor and its temperature
-        /// <param name="args">The database file, then the room ID
+        /// <param name="args">The database file, then the room ID</param>
         private static void Main(string[] args)
         {
             int roomID = int.Parse(args[1]);
